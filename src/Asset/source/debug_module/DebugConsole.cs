@@ -6,7 +6,7 @@ using System;
 public class DebugConsole : MonoBehaviour
 {
     // 初回呼び出しのStartの前に実行。
-    private static int debug_mode = 1;
+    private static int debug_mode = Game_Define.DEBUG_MODE;
     private static bool disp_console = false;
     public GameObject[] ConsoleText;
     public GameObject Consolebox;
