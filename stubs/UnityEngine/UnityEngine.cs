@@ -225,7 +225,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Objects()
         {
-            return scenes.SelectMany(s => s.Value).ToList();
+            return scenes.SelectMany(s => s.Value);
         }
 
         internal static void Load(string name)
