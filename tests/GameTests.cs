@@ -86,7 +86,7 @@ public class GameTests
         Assert.Equal("{\"reresolution\":0,\"BGMvol\":1,\"SEvol\":1}", File.ReadAllText(Path.Combine(dir, "Setting.json")).Trim());
         Assert.Equal(0, scene_loader.active_scene_table_num);
         Assert.Equal("intro_menu", scene_loader.active_scene[0]);
-        Assert.Equal("version：" + Game_Define.SOFT_VIRSION, find<Text>("version").text);
+        Assert.Equal("version：" + Game_Define.SOFT_VERSION, find<Text>("version").text);
         Assert.Equal(0, BGM_manager.now_play_bgmNo);
         Assert.True(BGM_manager.audioSource.isPlaying);
     }

@@ -67,7 +67,7 @@ public class DebugConsole : MonoBehaviour
          resource_info.text += "\n mono_user_size(KB) -  " + (resource_manager.mono_user_size/1000).ToString();
          resource_info.text += "\n total_alloc_mem_size(KB) -  " + (resource_manager.total_alloc_mem_size/1000).ToString();
          resource_info.text += "\n wd_status -  " + resource_manager.wd_status.ToString();
-         resource_info.text +="\n version -  " + Game_Define.SOFT_VIRSION;    
+         resource_info.text +="\n version -  " + Game_Define.SOFT_VERSION;    
          resource_info.text += "\n ~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~";
     }
 

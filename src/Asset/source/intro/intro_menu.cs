@@ -5,12 +5,12 @@ public class intro_menu : MonoBehaviour
 {
     public GameObject[] GameObject;
 
-    Text virsionText;
+    Text versionText;
     // Start is called before the first frame update
     void Start()
     {
-        virsionText = GameObject[0].GetComponent<Text>();
-        virsionText.text = "version：" + Game_Define.SOFT_VIRSION;
+        versionText = GameObject[0].GetComponent<Text>();
+        versionText.text = "version：" + Game_Define.SOFT_VERSION;
         BGM_manager.Play_BGM(0);
     }
 
