@@ -5,7 +5,7 @@ using UnityEngine;
 public class scene_master_002 : MonoBehaviour
 {
     float time;
-    IEnumerator Exit_secene()
+    IEnumerator Exit_scene()
     {
        yield return new WaitForSeconds(5);
        Application.Quit();
@@ -14,7 +14,7 @@ public class scene_master_002 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(Exit_secene());
+        StartCoroutine(Exit_scene());
     }
 
 }
