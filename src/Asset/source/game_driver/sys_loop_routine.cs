@@ -24,7 +24,7 @@ public class sys_loop_routine : MonoBehaviour
 
     public static void exec_routine()
     {
-        // 10ms周期原理
+        // 10ms周期処理
         if (Time.time - last_time_10ms >= 0.01f)
         {
             if (Time.time - last_time_10ms >= 0.02f)
@@ -35,7 +35,7 @@ public class sys_loop_routine : MonoBehaviour
         last_time_10ms = Time.time;
         }
 
-        // 100ms周期原理
+        // 100ms周期処理
         if (Time.time - last_time_100ms >= 0.1f)
         {
             if (Time.time - last_time_100ms >= 0.2f)
@@ -46,7 +46,7 @@ public class sys_loop_routine : MonoBehaviour
             last_time_100ms = Time.time;
         }
 
-        // 1000ms周期原理
+        // 1000ms周期処理
         if (Time.time - last_time_1000ms >= 1.0f)
         {
             if (Time.time - last_time_1000ms >= 2.0f)
