@@ -30,7 +30,7 @@ public class DebugConsole : MonoBehaviour
         disp_console = false;
         resource_info = ConsoleText[0].GetComponent<Text>();
         scene_info = ConsoleText[1].GetComponent<Text>();
-        input_cons = (ConsoleText[2]);
+        input_cons = ConsoleText[2];
         inputField = ConsoleText[2].GetComponent<TMP_InputField>();
         panels = ConsoleText[3].GetComponent<Image>();
         command_info = ConsoleText[4].GetComponent<Text>();
@@ -110,10 +110,10 @@ public class DebugConsole : MonoBehaviour
 
             if ((iend>0)&&(cend>0))
             {
-             string command_conv1 = command.Substring(0, iend);
+             string command_type = command.Substring(0, iend);
              int cvalue = Convert.ToInt32(command.Substring((iend+1), (cend-(iend+1))));
-             exec_command(command_conv1, cvalue);
-             command_info.text = "command_type " + command_conv1 + " enter_value " + cvalue;
+             exec_command(command_type, cvalue);
+             command_info.text = "command_type " + command_type + " enter_value " + cvalue;
             }
         }
     }
